@@ -1,0 +1,10 @@
+namespace DorleDex
+{
+    public class TaskList<T>
+    {
+
+        public TaskList()
+        {
+        }
+    }
+}
