@@ -15,7 +15,7 @@ namespace DorleDex
 {
     public static class WebService
     {
-        static string WebServiceURI = "http://vpn.dealer-crm.example:1985/CRMDealer/BCCDService_New.svc/";
+        public static string WebServiceURI = "http://vpn.dealer-crm.example:1985/CRMDealer/BCCDService_New.svc/";
         public static string WebServiceURIForImage = "http://vpn.dealer-crm.example:1985/TravelServices/TravelService.svc/";
 
         #region Login Api

@@ -1,4 +1,4 @@
-using DorleDex.Views.LUMCRMFormPage;
+using static DorleDex.Views.LUMCRMFormPage;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

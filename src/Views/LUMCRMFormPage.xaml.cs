@@ -6,7 +6,6 @@ using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Rg.Plugins.Popup.Pages;
 using SegmentedControl.FormsPlugin.Abstractions;
-using SolreZo.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,8 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Pages;
-using Rg.Plugins.Popup.Contracts;
-using Rg.Plugins.Popup.Events;
 using System.Runtime.CompilerServices;
 
 namespace DorleDex.Views
