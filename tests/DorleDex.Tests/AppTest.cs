@@ -73,5 +73,15 @@ namespace DorleDex.Tests
         }
 
         protected static T Named<T>(string name) where T : Element => Current.FindByName<T>(name);
+
+        protected static void Tap(string text) => Phone.Tap(Current, text);
+
+        protected static void Type(string field, string text) => Phone.Type(Current, field, text);
+
+        protected static void Return(string field) => Phone.Return(Current, field);
+
+        protected static void Pick(string title, string item) => Phone.Pick(Current, title, item);
+
+        protected static void WaitForPage<T>() where T : Page => WaitUntil(() => Current is T, typeof(T).Name);
     }
 }
