@@ -33,7 +33,7 @@ namespace DorleDex.ViewModels
         private string _DefectiveImageSource = "";
         private string _WarrantyImageSource = "";
         public INavigation VMNavigation;
-        private string _CommonButtonText = "";
+        private string _CommonButtonText = "Next";
         private int _SelectedComplaintType = -1;
         private bool isEditProduct = false;
         private ComplaintLocation _SelectedComplaintLocation;
@@ -235,11 +235,11 @@ namespace DorleDex.ViewModels
         private async Task SetProductGroups()
         {
             var TempResult = await WebService.GetAllProductGroups(Complaint.SelectedSegement.strdvsncdebs);
-            ProductGroups = TempResult;
             // A synthetic "All" group with code "0" is always placed first, ahead of the service's
             // groups.
             ProductGroup pgAll = new ProductGroup() { strprdgrpcd = "0", strprdgrpnm = "All" };
-            ProductGroups.Insert(0, pgAll);
+            TempResult.Insert(0, pgAll);
+            ProductGroups = TempResult;
         }
         private async Task SetItemCodesForSelectedItemCode()
         {
@@ -697,8 +697,8 @@ namespace DorleDex.ViewModels
         /// <summary>
         /// Submission runs as a chain in which each step needs an id from the one before. First the
         /// proposal number, then the customer id, then the complaint id, and then one call per
-        /// product. The loading popup is pushed first and is popped only on the path that reaches
-        /// the confirmation page.
+        /// product. The loading popup is pushed first and popped at the end whichever step refused,
+        /// and the confirmation page shows the numbers, or its error view when none came back.
         /// </summary>
         public async Task FinalSubmitDataAsync()
         {
@@ -769,9 +769,6 @@ namespace DorleDex.ViewModels
                                             }
                                         }
                                     }
-                                    await Rg.Plugins.Popup.Extensions.NavigationExtension.PopPopupAsync(VMNavigation, true);
-                                    await VMNavigation.PushAsync(new ConfirmationPage(""));
-                                    return;
                                 }                                
 
                             }                          
@@ -783,6 +780,8 @@ namespace DorleDex.ViewModels
                 }
 
             }
+            await Rg.Plugins.Popup.Extensions.NavigationExtension.PopPopupAsync(VMNavigation, true);
+            await VMNavigation.PushAsync(new ConfirmationPage(""));
         }
         public async Task RetrySendingDataToServer()
         {
@@ -812,12 +811,12 @@ namespace DorleDex.ViewModels
                 // The current Product object itself is added, not a copy. It is then replaced with
                 // a new one, so later edits to the form do not touch the added entry.
                 Complaint.ListOfProductDetails.AddRange(new ObservableCollection<ProductDetails>{ Product }, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
-                OnPropertyChanged("NoOfComplaints");
                 OnPropertyChanged("ListOfProductDetails");
                 // IsSelected is reset on the same Defect objects, because the selection state is
                 // stored on them and not per product.
                 NatureOfComplaints = new ObservableCollection<Defect>((NatureOfComplaints.Select(x => { x.IsSelected = false; return x; })).ToList());
                 Product = new ProductDetails();
+                OnPropertyChanged("NoOfComplaints");
                 ItemCodes = new ObservableCollection<ItemCode>();
                 OnPropertyChanged("SelectedItemCode");
                 IsAnyOtherRemarkEnabled = false;
@@ -908,10 +907,10 @@ namespace DorleDex.ViewModels
                 OnPropertyChanged("Complaint");
                 OnPropertyChanged("ListOfProductDetails");
                 NatureOfComplaints = new ObservableCollection<Defect>((NatureOfComplaints.Select(x => { x.IsSelected = false; return x; })).ToList());
-                OnPropertyChanged("NoOfComplaints");
                 OnPropertyChanged("NatureOfComplaints");
 
                 Product = new ProductDetails();
+                OnPropertyChanged("NoOfComplaints");
                 IsAnyOtherRemarkEnabled = false;
                 OnPropertyChanged("SelectedItemCode");
                 CommonButtonText = "Add to Complaint";

@@ -389,7 +389,7 @@ namespace DorleDex.Views
 
             // Any edit that adds a non-digit is undone by restoring the previous text. An empty
             // field is allowed, so the user can clear it.
-            if (!regex.IsMatch(entry.Text) && !string.IsNullOrEmpty(entry.Text))
+            if (!string.IsNullOrEmpty(entry.Text) && !regex.IsMatch(entry.Text))
             {
                 entry.Text = e.OldTextValue;
             }
