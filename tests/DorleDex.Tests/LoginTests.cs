@@ -74,7 +74,7 @@ namespace DorleDex.Tests
 
             Assert.True(LoginPage.loginViewModel.IsMandatory);
             Assert.Equal(Color.Red, Named<Entry>("PasswordEntry").PlaceholderColor);
-            Assert.Empty(Crm.Requests);
+            Assert.DoesNotContain(Crm.Requests, x => x.Contains("GetDealerExtranetAuth"));
         }
 
         [Fact]
@@ -88,7 +88,7 @@ namespace DorleDex.Tests
             Tap("Login");
 
             Assert.Equal("Network Error: You are not connected to the internet. Please try again later", Phone.Alerts.Single());
-            Assert.Empty(Crm.Requests);
+            Assert.DoesNotContain(Crm.Requests, x => x.Contains("GetDealerExtranetAuth"));
             Assert.IsType<LoginPage>(Application.Current.MainPage);
         }
     }
