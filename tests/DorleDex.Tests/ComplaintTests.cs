@@ -22,11 +22,13 @@ namespace DorleDex.Tests
             FillConsumerDetails();
             Tap("Next");
             Assert.Equal("Add to Complaint", Named<Button>("CommonButton").Text);
+            Assert.Equal("All", Form.ProductGroups[0].strprdgrpnm);
             CrossMedia.Current.PhotoToPick = PhotoFile();
             Pick("Select Warranty Status", "Yes");
             Pick("Select Warranty Years", "2");
             AttachPhoto("Photo of Defective Product");
             AttachPhoto("Photo of Warranty Document");
+            Assert.Equal(CrossMedia.Current.PhotoToPick, Form.WarrantyImageSource);
             AddProduct("Street Lights", "LED Street Light 90W", "Flickering", "5", "2");
             Assert.Equal("Product Details successfully added to the complaint", Phone.Toast.Last);
             Assert.True(Form.IsSubmitButtonVisible);
@@ -58,6 +60,7 @@ namespace DorleDex.Tests
         public async Task ConsumerDetailsMustBeCompleteBeforeProductDetails()
         {
             await OpenForm();
+            Assert.Equal(new[] { "Illumination - Supply", "Illumination - Projects" }, Form.Segments.Select(x => x.strdvsnnm));
             Pick("Select Type of Complaint", "Dealer on behalf of End Customer");
             Assert.True(Named<Entry>("EndCustomerNameEntry").IsEnabled);
             Pick("Select Type of Complaint", "Dealer");
