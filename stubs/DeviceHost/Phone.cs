@@ -173,31 +173,46 @@ namespace DeviceHost
             picker.SelectedIndex = picker.Items.IndexOf(item);
         }
 
-        /// <summary>What the page shows: its type, then each visible text.</summary>
+        /// <summary>Presses the phone's back button.</summary>
+        public static void Back()
+        {
+            var modals = Application.Current.MainPage.Navigation.ModalStack;
+            (modals.Count > 0 ? modals[modals.Count - 1] : Application.Current.MainPage).SendBackButtonPressed();
+        }
+
+        /// <summary>What the page shows: its type, its title view, then each visible text.</summary>
         public static string Describe(Page page)
         {
-            var texts = Visible(page).Select(x =>
+            var lines = new List<string> { page.GetType().Name };
+            var titleView = NavigationPage.GetTitleView(page);
+            if (titleView != null)
+                lines.Add("  title: " + string.Join(" | ", Texts(titleView)));
+            lines.AddRange(Texts(page).Select(x => "  " + x));
+            return string.Join(Environment.NewLine, lines);
+        }
+
+        static IEnumerable<string> Texts(Element root)
+        {
+            return Visible(root).Select(x =>
                 x is Label label ? label.Text ?? label.FormattedText?.ToString()
                 : x is Button button ? $"[{button.Text}]"
                 : x is Entry entry ? $"{entry.Placeholder}: {entry.Text}"
                 : x is Picker picker ? $"{picker.Title}: {(picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "")}"
                 : x is DatePicker datePicker ? $"{datePicker.StyleId}: {datePicker.Date.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture)}"
                 : x is WebView webView ? (webView.Source as UrlWebViewSource)?.Url
-                : x is ListView listView ? $"{listView.ItemsSource?.Cast<object>().Count() ?? 0} rows"
+                : x is ListView listView ? string.Join(Environment.NewLine + "  ", ((ITemplatedItemsView<Cell>)listView).TemplatedItems
+                    .OfType<ViewCell>().Select(cell => "- " + string.Join(" | ", Texts(cell.View))))
                 : null).Where(x => !string.IsNullOrEmpty(x));
-            return page.GetType().Name + Environment.NewLine + string.Join(Environment.NewLine, texts.Select(x => "  " + x));
         }
 
         static IEnumerable<Element> Visible(Element element)
         {
+            if (element is VisualElement visual && !visual.IsVisible)
+                yield break;
+            yield return element;
             foreach (var child in ((IElementController)element).LogicalChildren)
-            {
-                if (child is VisualElement visual && !visual.IsVisible)
-                    continue;
-                yield return child;
                 foreach (var descendant in Visible(child))
                     yield return descendant;
-            }
         }
 
         static void ShowAll(Element element)

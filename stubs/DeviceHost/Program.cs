@@ -2,7 +2,7 @@
 // phone up, points the app at the dealer CRM service, starts the app and prints the page that
 // opened. Then it reads a person's touches from the console, one per line:
 //   page | tap <text or icon> | type <field>=<text> | return <field> | pick <title or date picker>=<item or date>
-//   answer <text> | photo <file> | offline | online | wait <seconds>
+//   back | answer <text> | photo <file> | offline | online | wait <seconds>
 using System;
 using System.Threading;
 using Plugin.Connectivity;
@@ -14,6 +14,8 @@ namespace DeviceHost
     {
         public static void Main(string[] args)
         {
+            // The phone's main thread has a synchronization context, as Android's has.
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
             Phone.SetUp();
             Phone.PointAt(args.Length > 0 ? args[0] : "http://127.0.0.1:5080/");
             Phone.Start();
@@ -46,6 +48,7 @@ namespace DeviceHost
                 case "type": Phone.Type(Phone.CurrentPage, pair[0], pair.Length > 1 ? pair[1] : ""); break;
                 case "return": Phone.Return(Phone.CurrentPage, rest); break;
                 case "pick": Phone.Pick(Phone.CurrentPage, pair[0], pair[1]); break;
+                case "back": Phone.Back(); break;
                 case "answer": Phone.Answers.Enqueue(rest); return;
                 case "photo": CrossMedia.Current.PhotoToPick = rest; return;
                 case "offline": CrossConnectivity.Current.IsConnected = false; return;
