@@ -380,17 +380,18 @@ namespace DorleDex.ViewModels
             List<BranchDetails> branchDetails = await WebService.GetBranchDetails(Pincode);
             if (branchDetails != null && branchDetails.Count > 0)
             {
+                // These two fields hand the postcode's branch to SetBranchAutomatically. That
+                // method runs only once the cities for the newly set state have been loaded, and
+                // it clears the flag so the hand-over happens once. They are set before the state,
+                // whose change starts loading the cities.
+                IsCallFromGetBranchDetails = true;
+                TempBranchDetails = branchDetails[0];
                 // The state is matched against the already loaded States by id, so it stays null
                 // if the states have not loaded yet. The first postcode result is the only one
                 // used.
                 Complaint.SiteState = States.FirstOrDefault(x => x.strstate_id == branchDetails[0].strstate_id);
                 OnPropertyChanged("Complaint");
                 OnPropertyChanged("States");
-                // These two fields hand the postcode's branch to SetBranchAutomatically. That
-                // method runs only once the cities for the newly set state have been loaded, and
-                // it clears the flag so the hand-over happens once.
-                IsCallFromGetBranchDetails = true;
-                TempBranchDetails = branchDetails[0];
             }
             else
             {

@@ -1,4 +1,3 @@
-using System.Text.Json.Nodes;
 using DeviceHost;
 using DorleDex.ViewModels;
 using DorleDex.Views;
@@ -118,7 +117,7 @@ namespace DorleDex.Tests
             WaitUntil(() => Form.Complaint.BranchToBeAttended?.strbrnm == "New Delhi", "the state's lone branch");
             Pick("Select Site State", "Maharashtra");
             WaitUntil(() => Form.Cities.Count == 2, "the state's cities");
-            Assert.Null(Form.Complaint.BranchToBeAttended);
+            Assert.Equal(new[] { "Mumbai", "Pune" }, Form.Cities.Select(x => x.strbrnm));
         }
 
         [Fact]
