@@ -50,7 +50,7 @@ namespace DorleDex.Tests
             WaitUntil(() => SearchReportsPage.ViewModel.ListOfComplaints != null && Current is SearchReportsPage, "the search");
 
             Assert.Empty(SearchReportsPage.ViewModel.ListOfComplaints);
-            Assert.True(Named<Label>("NoComplaintsLbl").ParentView.IsVisible);
+            Assert.True(((VisualElement)Named<Label>("NoComplaintsLbl").Parent).IsVisible);
         }
 
         async Task OpenReports()
