@@ -23,7 +23,7 @@ namespace DorleDex
         {
             try
             {
-                var uri = new Uri(string.Format(WebServiceURI, string.Empty) + "GetDealerExtranetAuth/" + UserId + "/" + Password);
+                var uri = new Uri(string.Format(WebServiceURI, string.Empty) + "GetDealerExtranetAuth/" + Uri.EscapeDataString(UserId) + "/" + Uri.EscapeDataString(Password));
                 var client = new HttpClient { MaxResponseContentBufferSize = 256000 };
 
                 var response = await client.GetAsync(uri);
@@ -621,7 +621,7 @@ namespace DorleDex
                 {
                     nOfCompList += item.strdefectid + ", ";
                 }
-                nOfCompList = nOfCompList.Substring(0, nOfCompList.Length - 2);
+                nOfCompList = nOfCompList.Substring(0, Math.Max(0, nOfCompList.Length - 2));
                 objclsDADEcomplaintdtl.nature_comp = nOfCompList;
                 objclsDADEcomplaintdtl.ncremark = String.IsNullOrEmpty(product.AnyOtherRemark) ? "" : product.AnyOtherRemark;
                 objclsDADEcomplaintdtl.ordered_qty = product.PurchasedQuantity;
@@ -629,8 +629,8 @@ namespace DorleDex
                 objclsDADEcomplaintdtl.complaint_type = product.ReportedProblem;
                 objclsDADEcomplaintdtl.warranty = product.Warranty == "Yes" ? "1" : "4";
                 objclsDADEcomplaintdtl.warranty_yrs = product.WarrantyYears != null ? product.WarrantyYears.strWARRANTY_YRS : "";
-                objclsDADEcomplaintdtl.last_upd_by = complaint.CustomerDetails.strcustcd;
-                objclsDADEcomplaintdtl.created_by = complaint.CustomerDetails.strcustcd;
+                objclsDADEcomplaintdtl.last_upd_by = complaint.CustomerDetails?.strcustcd;
+                objclsDADEcomplaintdtl.created_by = complaint.CustomerDetails?.strcustcd;
                 objclsDADEcomplaintdtl.file_nm = String.IsNullOrEmpty(product.FileNameOfDefectiveProduct) ? "" : product.FileNameOfDefectiveProduct;
                 objclsDADEcomplaintdtl.photo_nm = String.IsNullOrEmpty(product.FileNameOfWarrantyDocument) ? "" : product.FileNameOfWarrantyDocument;
 

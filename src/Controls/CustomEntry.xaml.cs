@@ -16,6 +16,7 @@ namespace DorleDex.Controls
 		public CustomEntry()
 		{
 			InitializeComponent();
+			EntryCtrl.TextChanged += (sender, e) => EntryText = e.NewTextValue;
 		}
 
 		/// <summary>
@@ -113,7 +114,7 @@ namespace DorleDex.Controls
 			returnType: typeof(string),
 			declaringType: typeof(CustomEntry),
 			defaultValue: "",
-			defaultBindingMode: BindingMode.OneWay,
+			defaultBindingMode: BindingMode.TwoWay,
 			propertyChanged: EntryTextPropertyChanged);
 
 		private static void EntryTextPropertyChanged(BindableObject bindable, object oldValue, object newValue)
@@ -125,8 +126,8 @@ namespace DorleDex.Controls
 			CustomEntry entryCtrl = (CustomEntry)bindable;
 			if (entryCtrl != null)
 			{
-				// The binding mode is OneWay and this is the only path to the entry. Text the user
-				// types is never written back to EntryText.
+				// Text the user types comes back to EntryText through the entry's TextChanged, and
+				// the TwoWay binding hands it on.
 				entryCtrl.EntryCtrl.Text = Convert.ToString(newValue);
 			}
 		}

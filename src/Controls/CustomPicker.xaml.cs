@@ -105,10 +105,10 @@ namespace DorleDex.Controls
             CustomPicker customPickerControl;
             if ((customPickerControl = bindable as CustomPicker) != null)
             {
+                // A disabled picker is greyed out and cannot be opened.
+                customPickerControl.PickerCtrl.IsEnabled = !(bool)newValue;
                 if ((bool)newValue)
                 {
-                    // Only colours change here; IsEnabled is never touched, so a tap still opens
-                    // the picker.
                     customPickerControl.MainGrid.BackgroundColor = Color.FromHex("#A5A5A5");
                     customPickerControl.PickerCtrl.TextColor = Color.FromHex("#A5A5A5");
                 }

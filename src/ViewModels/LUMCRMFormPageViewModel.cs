@@ -389,7 +389,7 @@ namespace DorleDex.ViewModels
                 // The state is matched against the already loaded States by id, so it stays null
                 // if the states have not loaded yet. The first postcode result is the only one
                 // used.
-                Complaint.SiteState = States.FirstOrDefault(x => x.strstate_id == branchDetails[0].strstate_id);
+                Complaint.SiteState = States?.FirstOrDefault(x => x.strstate_id == branchDetails[0].strstate_id);
                 OnPropertyChanged("Complaint");
                 OnPropertyChanged("States");
             }
@@ -549,10 +549,10 @@ namespace DorleDex.ViewModels
                     IsMandatoryWarrantyPhoto = true;
                 }
             }
-            // Both quantities must parse as integers. Convert.ToInt32 throws on any non-numeric
-            // text, and the throw happens before the flag is set. For example, purchased "5" and
-            // defective "7" raises the error.
-            if (!string.IsNullOrEmpty(Product.DefectiveQuantity) && !string.IsNullOrEmpty(Product.PurchasedQuantity) && Convert.ToInt32(Product.DefectiveQuantity) > Convert.ToInt32(Product.PurchasedQuantity))
+            // The quantity entries take digits only, up to ten of them, which may not fit an
+            // Int32, so they are compared as Int64. For example, purchased "5" and defective "7"
+            // raises the error.
+            if (!string.IsNullOrEmpty(Product.DefectiveQuantity) && !string.IsNullOrEmpty(Product.PurchasedQuantity) && Convert.ToInt64(Product.DefectiveQuantity) > Convert.ToInt64(Product.PurchasedQuantity))
             {
                 IsDefectiveQtyErrorMsgVisible = true;
             }

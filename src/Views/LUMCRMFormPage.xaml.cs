@@ -252,6 +252,7 @@ namespace DorleDex.Views
 
         private async void AddaPhotoButton_Clicked(object sender, EventArgs e)
         {
+            var isLoadingShown = false;
             try
             {
                 // Initialize runs before the camera and picker capability flags are read.
@@ -271,6 +272,7 @@ namespace DorleDex.Views
                     }
 
                     await Navigation.PushPopupAsync(new LoadingScreen());
+                    isLoadingShown = true;
                     // With Plugin.Media, a custom size of 25 scales the photo to 25 percent of its
                     // original dimensions. Compression quality 20 is on a 0 to 100 scale.
                     var file = await CrossMedia.Current.TakePhotoAsync(new Plugin.Media.Abstractions.StoreCameraMediaOptions
@@ -287,6 +289,7 @@ namespace DorleDex.Views
                     // The loading popup is removed before the null check, so it is also dismissed
                     // when the user cancels.
                     await Navigation.PopPopupAsync();
+                    isLoadingShown = false;
                     if (file == null)
                         return;
                     await DisplayAlert("Add Image", "Image Added Successfully", "OK");
@@ -321,6 +324,7 @@ namespace DorleDex.Views
                     }
 
                     await Navigation.PushPopupAsync(new LoadingScreen());
+                    isLoadingShown = true;
                     var file = await CrossMedia.Current.PickPhotoAsync(new PickMediaOptions
                     {
                         PhotoSize = PhotoSize.Custom,
@@ -329,6 +333,7 @@ namespace DorleDex.Views
                     });
 
                     await Navigation.PopPopupAsync();
+                    isLoadingShown = false;
                     if (file == null)
                         return;
                     await DisplayAlert("Add Image", "Image Added Successfully", "OK");
@@ -355,7 +360,10 @@ namespace DorleDex.Views
             }
             catch (Exception ex)
             {
-
+                // A camera or gallery that refuses takes the loading popup down and says so.
+                if (isLoadingShown)
+                    await Navigation.PopPopupAsync();
+                await DisplayAlert("Add Image", "The image could not be added. Please try again.", "OK");
             }
         }
 
@@ -400,12 +408,12 @@ namespace DorleDex.Views
             var entry = sender as Entry;
             System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("^[0-9]+$");
 
-            if (!regex.IsMatch(entry.Text) && !string.IsNullOrEmpty(entry.Text))
+            if (!string.IsNullOrEmpty(entry.Text) && !regex.IsMatch(entry.Text))
             {
                 entry.Text = e.OldTextValue;
             }
             // Typing the sixth digit behaves like pressing Return on the last consumer field.
-            if (entry.Text.Length == 6)
+            if (entry.Text?.Length == 6)
             {
                 ViewModel.ReturnCommand.Execute("CD8");
             }

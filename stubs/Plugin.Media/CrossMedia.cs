@@ -1,6 +1,7 @@
 // Stand-in for Xam.Plugin.Media (not served by NuGet here). This machine has no camera. The photo
 // that the person picks from the gallery is the file named in PhotoToPick; none named means the
-// person cancelled. The photo is handed on as it is, with no resizing.
+// person cancelled; a named file that is not there cannot be handed over, and picking throws, as
+// the plugin does when the gallery refuses. The photo is handed on as it is, with no resizing.
 using System.IO;
 using System.Threading.Tasks;
 using Plugin.Media.Abstractions;
@@ -28,6 +29,8 @@ namespace Plugin.Media
 
         public Task<MediaFile> PickPhotoAsync(PickMediaOptions options)
         {
+            if (!string.IsNullOrEmpty(PhotoToPick) && !File.Exists(PhotoToPick))
+                throw new FileNotFoundException("The gallery cannot hand over the photo.", PhotoToPick);
             return Task.FromResult(string.IsNullOrEmpty(PhotoToPick) ? null : new MediaFile(Path.GetFullPath(PhotoToPick)));
         }
     }

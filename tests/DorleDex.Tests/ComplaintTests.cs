@@ -96,6 +96,8 @@ namespace DorleDex.Tests
         public async Task ThePincodeFindsStateBranchAndLocation()
         {
             await OpenForm();
+            Type("Site Pincode", "a");
+            Assert.Null(Named<Entry>("SitePincodeEntry").Text);
             FillConsumerDetails("411001");
             Assert.Equal("Maharashtra", Form.Complaint.SiteState.strstate);
             Assert.Equal("Pune", Form.Complaint.BranchToBeAttended.strbrnm);
@@ -141,6 +143,16 @@ namespace DorleDex.Tests
             Assert.True(Form.IsMandatoryWarrantyYears);
             Assert.True(Form.IsMandatoryWarrantyPhoto);
             Assert.Empty(Form.Complaint.ListOfProductDetails);
+
+            Type("Purchased Quantity", "3000000000");
+            Type("Defective Quantity", "3000000001");
+            Tap("Add to Complaint");
+            Assert.True(Form.IsDefectiveQtyErrorMsgVisible);
+
+            CrossMedia.Current.PhotoToPick = Path.Combine(Path.GetTempPath(), "dorledex-no-photo.jpg");
+            AttachPhoto("Photo of Warranty Document");
+            Assert.Contains("Add Image: The image could not be added. Please try again.", Phone.Alerts);
+            Assert.True(Form.IsMandatoryWarrantyPhoto);
 
             Phone.Answers.Enqueue("Take Photo using Camera");
             Tap("Photo of Warranty Document");

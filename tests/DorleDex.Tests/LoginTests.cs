@@ -60,6 +60,12 @@ namespace DorleDex.Tests
             WaitUntil(() => Phone.Alerts.Count > 0, "the alert");
 
             Assert.Equal("Login Error: Invalid User ID or Password", Phone.Alerts.Single());
+
+            Type("Password", DealerPassword + "#1");
+            Tap("Login");
+            WaitUntil(() => Phone.Alerts.Count > 1, "the second alert");
+
+            Assert.Equal("Login Error: Invalid User ID or Password", Phone.Alerts.Last());
             Assert.IsType<LoginPage>(Application.Current.MainPage);
             Assert.Null(Settings.GetLoginDetailsFromSettings().strcustno);
         }

@@ -34,5 +34,21 @@ namespace DorleDex.Tests
             Assert.True(product.IsVisible);
             Assert.Equal("Submit", form.FindByName<Button>("CommonButton").Text);
         }
+
+        [Fact]
+        public void TypedTextReachesTheBoundValueAndADisabledPickerCannotBeOpened()
+        {
+            Phone.SetUp();
+            var field = new CustomEntry();
+            var bound = new Label();
+            field.SetBinding(CustomEntry.EntryTextProperty, new Binding("Text", source: bound));
+
+            field.FindByName<Entry>("EntryCtrl").Text = "Ravi Sharma";
+
+            Assert.Equal("Ravi Sharma", bound.Text);
+
+            var picker = new CustomPicker { IsDisabled = true };
+            Assert.False(picker.FindByName<Picker>("PickerCtrl").IsEnabled);
+        }
     }
 }
