@@ -165,7 +165,7 @@ namespace DorleDex.Controls
                 PickerCtrl.Focus();
             // On Android the picker is unfocused straight after the focus request, so it is not
             // left focused and the next tap requests focus again.
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
                 PickerCtrl.Unfocus();
         }
 

@@ -10,7 +10,7 @@ namespace DorleDex.Views
             // Taps on the dimmed background are ignored.
             CloseWhenBackgroundIsClicked = false;
 
-            if (Device.RuntimePlatform == "iOS") {
+            if (Device.RuntimePlatform == Device.iOS) {
                 ActivityIndicatorCtrl.Color = Xamarin.Forms.Color.White;
             }
         }
