@@ -209,8 +209,7 @@ namespace DorleDex.ViewModels
         }
         private async Task SetWarrantyYears()
         {
-            List<WarrantyYears> WarrantyYearss = await WebService.GetWarrantyYears();
-            WarrantyYears = WarrantyYearss;
+            WarrantyYears = await WebService.GetWarrantyYears();
         }
         private async Task SetComplaintLocations()
         {
@@ -599,7 +598,6 @@ namespace DorleDex.ViewModels
         }
         public void ChangeTypeOfBranchAsync()
         {
-            _ = Complaint.Branch + "";
             IsMandatoryBranch = false;
         }
         public void ChangeComplaintLocationAsync()
@@ -607,8 +605,6 @@ namespace DorleDex.ViewModels
         }
         public void ChangeSegmentAsync()
         {
-            var d = Complaint.SelectedSegement;
-            var cus = Complaint;
             IsMandatorySegment = false;
             _ = Task.Run(async () => await SetBranches());
             _ = Task.Run(async () => await SetCustomerDetails());
